@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using PPCControlBox;
 using Xunit;
@@ -41,6 +43,20 @@ namespace PPCControlBox.Tests
 			Modal.OnTop(f => ((Button)Get(f, "Cancel1")).PerformClick());
 			Start();
 			Assert.False(File.Exists(path));
+		}
+
+		[Fact]
+		public void AboutShowsTheVersionInformation()
+		{
+			FileVersionInfo vi = FileVersionInfo.GetVersionInfo(Assembly.GetEntryAssembly().Location);
+			string[] shown = null;
+			Modal.OnTop(f => {
+				shown = new string[] { Get(f, "vendor1").Text, Get(f, "appver1").Text,
+					Get(f, "appver2").Text, Get(f, "appdesc1").Text };
+				((Button)Get(f, "OK1")).PerformClick();
+			});
+			Start("/about");
+			Assert.Equal(new string[] { vi.CompanyName, vi.ProductVersion, vi.FileVersion, vi.FileDescription }, shown);
 		}
 	}
 }
