@@ -71,10 +71,9 @@ namespace PPCControlBox.Tests
 		{
 			foreach(string drive in new string[] { "master", "slave" }) {
 				ComboBox type = Get<ComboBox>(drive + "type");
-				int[] indexes = { 0, 1, 2, 3 };
 				bool[] path = { false, true, true, true };
 				bool[] browse = { false, true, true, false };
-				foreach(int i in indexes) {
+				for(int i = 0; i < path.Length; i++) {
 					type.SelectedIndex = i;
 					Assert.Equal(path[i], Get<TextBox>(drive + "img").Enabled);
 					Assert.Equal(browse[i], Get<Button>(drive + "sel").Enabled);
