@@ -494,8 +494,10 @@ namespace PPCControlBox
 		private void OK1_Click(object sender, System.EventArgs e)
 		{
 			cfg.res = resolution1.Text;
-			// The text must be an integer from 0 to 65535, or Parse throws.
-			cfg.interval = UInt16.Parse(interval1.Text);
+			// A text that is not an integer from 0 to 65535 keeps the earlier interval.
+			ushort interval;
+			if(UInt16.TryParse(interval1.Text, out interval))
+				cfg.interval = interval;
 			cfg.prom.bootmethod = bootmethod1.SelectedIndex;
 			cfg.prom.prom_env_machargs = machargs1.Text;
 

@@ -53,9 +53,11 @@ namespace PPCControlBox.Tests
 			Get<ComboBox>("bootmethod1").SelectedIndex = 2;
 			Get<CheckBox>("useRtl8193").Checked = true;
 			Get<TextBox>("masterimg").Text = "";
+			Get<ComboBox>("interval1").Text = "abc";
 
 			Get<Button>("OK1").PerformClick();
 
+			Assert.Equal(50, dlg.cfg.interval);
 			Assert.Equal(256u << 20, dlg.cfg.memory_size);
 			Assert.Equal(0x000C0000u, dlg.cfg.cpu_pvr);
 			Assert.Equal(2, dlg.cfg.prom.bootmethod);
