@@ -125,8 +125,6 @@ namespace PPCControlBox
 				fo.WriteLine("prom_loadfile = \"" + prom.prom_loadfile + "\"");
 			if(prom.prom_env_bootpath != null)
 				fo.WriteLine("prom_env_bootpath = \"" + prom.prom_env_bootpath + "\"");
-			if(prom.prom_loadfile != null)
-				fo.WriteLine("prom_loadfile = \"" + prom.prom_loadfile + "\"");
 			fo.WriteLine("prom_env_bootargs = \"" + prom.prom_env_bootargs + "\"");
 			fo.WriteLine("prom_env_machargs = \"" + prom.prom_env_machargs + "\"");
 			fo.WriteLine("prom_driver_graphic = \"" + prom.prom_driver_graphic + "\"");
