@@ -45,7 +45,7 @@ namespace PPCControlBox
 		private System.Windows.Forms.Button Cancel1;
 		private System.Windows.Forms.Label label12;
 		private System.Windows.Forms.TextBox macRtl8139;
-		private System.Windows.Forms.CheckBox useRtl8193;
+		private System.Windows.Forms.CheckBox useRtl8139;
 		/// <summary>
 		/// 設計工具所需的變數。
 		/// </summary>
@@ -116,7 +116,7 @@ namespace PPCControlBox
 			this.Cancel1 = new System.Windows.Forms.Button();
 			this.label12 = new System.Windows.Forms.Label();
 			this.macRtl8139 = new System.Windows.Forms.TextBox();
-			this.useRtl8193 = new System.Windows.Forms.CheckBox();
+			this.useRtl8139 = new System.Windows.Forms.CheckBox();
 			((System.ComponentModel.ISupportInitialize)(this.ramsize)).BeginInit();
 			this.SuspendLayout();
 			// 
@@ -335,17 +335,17 @@ namespace PPCControlBox
 			resources.ApplyResources(this.macRtl8139, "macRtl8139");
 			this.macRtl8139.Name = "macRtl8139";
 			// 
-			// useRtl8193
+			// useRtl8139
 			// 
-			resources.ApplyResources(this.useRtl8193, "useRtl8193");
-			this.useRtl8193.Name = "useRtl8193";
-			this.useRtl8193.UseVisualStyleBackColor = true;
+			resources.ApplyResources(this.useRtl8139, "useRtl8139");
+			this.useRtl8139.Name = "useRtl8139";
+			this.useRtl8139.UseVisualStyleBackColor = true;
 			// 
 			// vmconfig
 			// 
 			resources.ApplyResources(this, "$this");
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.Controls.Add(this.useRtl8193);
+			this.Controls.Add(this.useRtl8139);
 			this.Controls.Add(this.Cancel1);
 			this.Controls.Add(this.OK1);
 			this.Controls.Add(this.interval1);
@@ -442,7 +442,7 @@ namespace PPCControlBox
 			slaveimg.Text = simg;
 
 			this.nvram1.Text = cfg.nvram_file;
-			this.useRtl8193.Checked = cfg.rtl8139.installed;
+			this.useRtl8139.Checked = cfg.rtl8139.installed;
 			this.macRtl8139.Text = cfg.rtl8139.mac;
 		}
 
@@ -534,7 +534,7 @@ namespace PPCControlBox
 			cfg.lastupdated = dt;
 
 			cfg.nvram_file = nvram1.Text;
-			if(this.useRtl8193.Checked) {
+			if(this.useRtl8139.Checked) {
 				cfg.rtl8139.installed = true;
 			} else {
 				cfg.rtl8139.installed = false;

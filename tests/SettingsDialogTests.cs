@@ -41,7 +41,7 @@ namespace PPCControlBox.Tests
 			Assert.Equal("blank.vhd", Get<TextBox>("masterimg").Text);
 			Assert.Equal("empty.iso", Get<TextBox>("slaveimg").Text);
 			Assert.Equal(dlg.cfg.nvram_file, Get<TextBox>("nvram1").Text);
-			Assert.False(Get<CheckBox>("useRtl8193").Checked);
+			Assert.False(Get<CheckBox>("useRtl8139").Checked);
 			Assert.Equal("de:ad:ca:fe:12:35", Get<TextBox>("macRtl8139").Text);
 		}
 
@@ -51,7 +51,7 @@ namespace PPCControlBox.Tests
 			Get<TrackBar>("ramsize").Value = 256;
 			Get<ComboBox>("cputype").SelectedIndex = 1;
 			Get<ComboBox>("bootmethod1").SelectedIndex = 2;
-			Get<CheckBox>("useRtl8193").Checked = true;
+			Get<CheckBox>("useRtl8139").Checked = true;
 			Get<TextBox>("masterimg").Text = "";
 			Get<ComboBox>("interval1").Text = "abc";
 
