@@ -116,10 +116,10 @@ namespace PPCControlBox
 			fo.WriteLine("key_toggle_mouse_grab = \"" + keys.grabmouse + "\"");
 			fo.WriteLine("key_toggle_full_screen = \"" + keys.fullscreen + "\"");
 
-			string[] bettoid = { "auto", "select", "force"  };	// selectとautoは本当は同じキートリガーだけど…
+			string[] bootmethod2Str = { "auto", "select", "force"  };	// selectとautoは本当は同じキートリガーだけど…
 			// bootmethod must be 0 to 2. Its order matches bootmethod1's item order, because the
 			// dialog stores SelectedIndex here.
-			fo.WriteLine("prom_bootmethod = \"" + bettoid[prom.bootmethod] + "\"");
+			fo.WriteLine("prom_bootmethod = \"" + bootmethod2Str[prom.bootmethod] + "\"");
 			
 			if(prom.prom_loadfile != null)
 				fo.WriteLine("prom_loadfile = \"" + prom.prom_loadfile + "\"");
