@@ -64,9 +64,7 @@ namespace PPCControlBox
 			rtl8139.mac = "de:ad:ca:fe:12:35";
 
 			int m;
-			DateTime dt;
-			dt = DateTime.Now;
-			lastupdated = dt;
+			lastupdated = DateTime.Now;
 
 			// nvram の空いてる番号で一番若いものにする
 			for(m = 0; m < 999; m++) {
@@ -105,8 +103,7 @@ namespace PPCControlBox
 				sfullscreen = "0";
 			}
 			fo.WriteLine("ppc_start_full_screen = " + sfullscreen);
-			ushort sinterval = interval;
-			fo.WriteLine("redraw_interval_msec = " + sinterval.ToString());
+			fo.WriteLine("redraw_interval_msec = " + interval.ToString());
 
 			fo.WriteLine("key_compose_dialog = \"" + keys.keydialog + "\"");
 			fo.WriteLine("key_change_cd_0 = \"" + keys.changecd0 + "\"");
@@ -129,11 +126,9 @@ namespace PPCControlBox
 			fo.WriteLine("prom_env_machargs = \"" + prom.prom_env_machargs + "\"");
 			fo.WriteLine("prom_driver_graphic = \"" + prom.prom_driver_graphic + "\"");
 
-			uint pvrl = cpu_pvr;
-			uint memsiz = memory_size;
 			// Eight hex digits: the default PVR gives 0x00088202 and 512 MB gives 0x20000000.
-			fo.WriteLine("cpu_pvr = 0x" + pvrl.ToString("X8"));
-			fo.WriteLine("memory_size = 0x" + memsiz.ToString("X8"));
+			fo.WriteLine("cpu_pvr = 0x" + cpu_pvr.ToString("X8"));
+			fo.WriteLine("memory_size = 0x" + memory_size.ToString("X8"));
 			
 			string sinstalled;
 			if(master.installed) {

@@ -448,8 +448,7 @@ namespace PPCControlBox
 
 		private void ramsize_ValueChanged(object sender, System.EventArgs e)
 		{
-			int rv = this.ramsize.Value;
-			memsize1.Text = rv.ToString() + "MB";
+			memsize1.Text = this.ramsize.Value.ToString() + "MB";
 		}
 
 		private void mastertype_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -529,9 +528,7 @@ namespace PPCControlBox
 			if(slavetype.SelectedIndex != 0 && slaveimg.Text != "") {
 				cfg.slave.imagetype = slavetype.SelectedIndex -1;
 			}
-			DateTime dt;
-			dt = DateTime.Now;
-			cfg.lastupdated = dt;
+			cfg.lastupdated = DateTime.Now;
 
 			cfg.nvram_file = nvram1.Text;
 			if(this.useRtl8139.Checked) {
