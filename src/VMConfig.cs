@@ -160,12 +160,7 @@ namespace PPCControlBox
 	
 			// The 3c90x lines are written only when that card is installed.
 			if(com3c90x.installed) {
-				if(com3c90x.installed) {
-					 sinstalled = "1";
-				} else {
-					 sinstalled = "0";
-				}
-				fo.WriteLine("pci_3c90x_installed = " + sinstalled);
+				fo.WriteLine("pci_3c90x_installed = 1");
 				fo.WriteLine("pci_3c90x_mac = \"" + com3c90x.mac + "\"");
 			}
 			fo.WriteLine("nvram_file = \"" + nvram_file + "\"");
